@@ -97,10 +97,10 @@ namespace CustomItems
             if (victimCharacter.inventory)
             {
                 int poisonCount = victimCharacter.inventory.GetItemCount(myItemDef2.itemIndex);
-                // Roll chance is 17.25 + (stacks + 1.75) percent, so one stack gives 20% and each
-                // extra stack adds 1 point. The roll uses the victim's master, so the holder's
+                // Roll chance is 17.25 + stacks * 2.75 percent, so one stack gives 20% and each
+                // extra stack adds 2.75 points. The roll uses the victim's master, so the holder's
                 // luck applies.
-                if (poisonCount > 0 && Util.CheckRoll(17.25f + (poisonCount + 1.75f), victimCharacter.master))
+                if (poisonCount > 0 && Util.CheckRoll(17.25f + (poisonCount * 2.75f), victimCharacter.master))
                 {
                     // The attacker is both the dot target and the attacker argument, so the blight
                     // lands on whoever hurt the holder. The duration is 4 + stacks/2 seconds (one
