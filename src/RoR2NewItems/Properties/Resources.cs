@@ -29,9 +29,9 @@ namespace RoR2NewItems.Properties
     {
       get
       {
-        if (RoR2NewItems.Properties.Resources.resourceMan == null)
-          RoR2NewItems.Properties.Resources.resourceMan = new ResourceManager("RoR2NewItems.Properties.Resources", typeof (RoR2NewItems.Properties.Resources).Assembly);
-        return RoR2NewItems.Properties.Resources.resourceMan;
+        if (resourceMan == null)
+          resourceMan = new ResourceManager("RoR2NewItems.Properties.Resources", typeof (Resources).Assembly);
+        return resourceMan;
       }
     }
 
@@ -42,13 +42,13 @@ namespace RoR2NewItems.Properties
     [EditorBrowsable(EditorBrowsableState.Advanced)]
     internal static CultureInfo Culture
     {
-      get => RoR2NewItems.Properties.Resources.resourceCulture;
-      set => RoR2NewItems.Properties.Resources.resourceCulture = value;
+      get => resourceCulture;
+      set => resourceCulture = value;
     }
 
     /// <summary>
     ///   Looks up a localized resource of type System.Byte[].
     /// </summary>
-    internal static byte[] rorunitybunble => (byte[]) RoR2NewItems.Properties.Resources.ResourceManager.GetObject(nameof (rorunitybunble), RoR2NewItems.Properties.Resources.resourceCulture);
+    internal static byte[] rorunitybunble => (byte[]) ResourceManager.GetObject(nameof (rorunitybunble), resourceCulture);
   }
 }
