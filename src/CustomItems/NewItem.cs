@@ -11,13 +11,13 @@ namespace CustomItems
     [R2APISubmoduleDependency(nameof(ItemAPI), nameof(ItemDropAPI), nameof(LanguageAPI), nameof(ResourcesAPI), nameof(AssetAPI), nameof(PrefabAPI))]
     public class NewItem : BaseUnityPlugin
     {
-        private static RoR2.ItemDef myItemDef;
+        private static RoR2.ItemDef cloakKitDef;
         public float timeKeep = 0;
 
         private const string ModPrefix = "@ExampleItemMod:";
         private const string PrefabPath = ModPrefix + "Assets/Import/PickupCloakKit.prefab";
         private const string IconPath = ModPrefix + "Assets/Import/PrototypeCloakKit.png";
-        public RoR2.ItemDef myItemDef2;
+        public RoR2.ItemDef corruptAntidoteDef;
 
         public void Awake()
         {
@@ -25,7 +25,7 @@ namespace CustomItems
             // and model paths resolve through this prefix.
             AddBundleProvider("@ExampleItemMod", RoR2NewItems.Properties.Resources.rorunitybunble);
 
-            myItemDef = new RoR2.ItemDef
+            cloakKitDef = new RoR2.ItemDef
             {
                 name = "EXAMPLE_CLOAKONKILL_NAME",
                 nameToken = "EXAMPLE_CLOAKONKILL_NAME",
@@ -38,7 +38,7 @@ namespace CustomItems
                 canRemove = true,
                 hidden = false
             };
-            myItemDef2 = new RoR2.ItemDef
+            corruptAntidoteDef = new RoR2.ItemDef
             {
                 name = "POISON_NAME",
                 nameToken = "POISON_NAME",
@@ -59,8 +59,8 @@ namespace CustomItems
             // bodies.
             var itemDisplayRules = new ItemDisplayRuleDict(null);
 
-            var customItem = new CustomItem(myItemDef, itemDisplayRules);
-            var customItem2 = new CustomItem(myItemDef2, itemDisplayRules);
+            var customItem = new CustomItem(cloakKitDef, itemDisplayRules);
+            var customItem2 = new CustomItem(corruptAntidoteDef, itemDisplayRules);
             ItemAPI.Add(customItem);
             ItemAPI.Add(customItem2);
             RoR2.GlobalEventManager.onCharacterDeathGlobal += GlobalEventManager_onCharacterDeathGlobal;
@@ -75,7 +75,7 @@ namespace CustomItems
 
             if (attackerCharacter.inventory)
             {
-                int cloakonkillCount = attackerCharacter.inventory.GetItemCount(myItemDef.itemIndex);
+                int cloakonkillCount = attackerCharacter.inventory.GetItemCount(cloakKitDef.itemIndex);
                 // A flat 15% roll that does not grow with stacks; more stacks only lengthen the
                 // cloak.
                 if (cloakonkillCount > 0 && Util.CheckRoll(15, attackerCharacter.master))
@@ -96,7 +96,7 @@ namespace CustomItems
             // Only victims that have an inventory can hold the item; other victims skip the roll.
             if (victimCharacter.inventory)
             {
-                int poisonCount = victimCharacter.inventory.GetItemCount(myItemDef2.itemIndex);
+                int poisonCount = victimCharacter.inventory.GetItemCount(corruptAntidoteDef.itemIndex);
                 // Roll chance is 17.25 + stacks * 2.75 percent, so one stack gives 20% and each
                 // extra stack adds 2.75 points. The roll uses the victim's master, so the holder's
                 // luck applies.
