@@ -102,7 +102,7 @@ namespace CustomItems
                 // luck applies.
                 if (poisonCount > 0 && Util.CheckRoll(17.25f + (poisonCount * 2.75f), victimCharacter.master))
                 {
-                    // The attacker is both the dot target and the attacker argument, so the blight
+                    // The attacker is the dot target and the holder is the attacker argument, so the blight
                     // lands on whoever hurt the holder. The duration is 4 + stacks/2 seconds (one
                     // stack gives 4.5s), and the damage multiplier is 0.5 + stacks/2.
                     DotController.InflictDot(attackerCharacter.gameObject, victimCharacter.gameObject, DotController.DotIndex.Blight, 4 + (poisonCount/2f), .5f + (poisonCount/2f));
